@@ -462,23 +462,26 @@ namespace pelmefen.SmallReportRenderer{
         /// Print DataItems on the Graphics
         /// </summary>
         protected void OnPrintPage(object o, PrintPageEventArgs args){
-            // The page bottom subtracts both margins from the full page height. Items are laid out
-            // again at print coordinates, which overwrites the on-screen bounds.
-            float y = 4;
-            int m_nPageBottom = args.PageBounds.Height - TopMargin - BottomMargin;
+            // Each page starts at its top margin and ends at its bottom margin. Items are laid out
+            // again at print coordinates; the on-screen bounds are rebuilt after the last page.
+            float y = TopMargin;
+            int m_nPageBottom = args.PageBounds.Height - BottomMargin;
             for (int i = m_nPageFirstItem; i < m_Data.Count; i++){
-                // When the next item would cross the page bottom, this page ends. The current y is
-                // saved as the offset used to test the next page.
-                if((y - m_nPageFirstItemOffset + m_Data[i].Size.Height + m_Data[i].Space) > m_nPageBottom){
+                m_Data[i].CalculateBounds(args.Graphics, y);
+                // When the item would cross the page bottom, this page ends and the next page
+                // starts with this item.
+                if((y + m_Data[i].Size.Height + m_Data[i].Space) > m_nPageBottom){
                     args.HasMorePages = true;
-                    m_nPageFirstItemOffset = y;
+                    m_nPageFirstItem = i;
                     return;
                 }
-                m_Data[i].CalculateBounds(args.Graphics, y);
                 m_Data[i].DrawItem(args.Graphics, 0, 0);
                 y += m_Data[i].Size.Height + m_Data[i].Space;
             }
             args.HasMorePages = false;
+            // The next print or preview starts again at the first item.
+            m_nPageFirstItem = 0;
+            NormaliseFirstDisplayPos(true);
         }
 
         /// <summary>
@@ -584,8 +587,8 @@ namespace pelmefen.SmallReportRenderer{
 			if(m_Data.Count == 0)
 				return -1;
 			float total = 0; // The length of all items
-			// Absolute y == visible y + autoscroll position
-			y = (int)(y + Math.Abs(m_Data[m_nFirstDisplayedItem].Location.Y + this.AutoScrollPosition.Y));
+			// y relative to the top of the first displayed item, as drawn with the autoscroll position
+			y = (int)(y - (m_Data[m_nFirstDisplayedItem].Location.Y + this.AutoScrollPosition.Y));
 			for(int i = m_nFirstDisplayedItem; i < m_Data.Count; i++){
 				total += m_Data[i].Size.Height + m_Data[i].Space;
 				if(total > y)
@@ -601,10 +604,11 @@ namespace pelmefen.SmallReportRenderer{
         public void RebuildReport(){
 
 			// The item bounds are measured against the buffer's Graphics, so on-screen layout uses
-			// screen metrics. m_MaxWidth only ever grows; it is never reduced here.
+			// screen metrics. m_MaxWidth is measured again from all the items.
 			Graphics gr = Graphics.FromImage(m_bmp);
 
 			float top = 4f;
+			m_MaxWidth = 0;
 			// Calculating the bounds of all DataItems
 			// Summary width (the width of the longer DataItem)
 			// Top surround area

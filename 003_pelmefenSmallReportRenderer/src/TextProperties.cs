@@ -114,8 +114,7 @@ namespace pelmefen.SmallReportRenderer{
                 switch (xmlIn.Name.ToLower())
                 {
 					case "size":
-						// The size is read as an integer, so fractional sizes fail to parse.
-						Size = System.Convert.ToInt32(xmlIn.Value);
+						Size = System.Convert.ToSingle(xmlIn.Value, System.Globalization.CultureInfo.InvariantCulture);
 						break;
 					case "familyname":
 						FamilyName = xmlIn.Value;
