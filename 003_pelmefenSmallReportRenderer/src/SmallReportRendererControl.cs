@@ -30,11 +30,6 @@ namespace pelmefen.SmallReportRenderer{
 		private int m_nFirstDisplayedItem;
 
 		/// <summary>
-		/// Value of vertical offset in PrintPage event
-		/// </summary>
-		private float m_nPageFirstItemOffset;
-
-		/// <summary>
 		/// Maximum width
 		/// </summary>
 		private float m_MaxWidth;
@@ -699,7 +694,6 @@ namespace pelmefen.SmallReportRenderer{
         public void PrintDocument(){
             // The page cursor is reset so that each print starts at the first item.
             m_nPageFirstItem = 0;
-            m_nPageFirstItemOffset = 0;
             PrepareForPrinting();
             m_pd.Print();
         }
