@@ -45,9 +45,9 @@ public class ReportRendererTests
         }
     }
 
-    static Stream Report(int rows, int width, string head = "")
+    static Stream Report(int rows, int width)
     {
-        var xml = new StringBuilder("<report>" + head);
+        var xml = new StringBuilder("<report>");
         for (int i = 1; i <= rows; i++)
             xml.Append("<datarecord Kind=\"TableLine\" backgrounds=\"LightGray\"><column width=\"" + width +
                 "\" text=\"Row" + i + "\"/><column width=\"20\" text=\"v" + i + "\"/></datarecord>");
