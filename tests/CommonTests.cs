@@ -158,14 +158,14 @@ public class CommonTests
         Environment.CurrentDirectory = folder;
         try
         {
-            using (var server = new FeedServer(Feed("g1", "g2")))
+            using (var server = new FeedServer(Feed("g1", "g2").Replace("Text of g1", "&lt;b&gt;Bridge&lt;/b&gt; reopens &amp; more")))
             {
                 var dialog = new Modal("SelsaVia RSS News Reader", form =>
                 {
                     LinkLabel title = Find<LinkLabel>(form, "titleLinkLabel");
                     Button prev = Find<Button>(form, "prevMessageButton"), next = Find<Button>(form, "nextMessageButton");
                     Assert.Equal("Title g1", title.Text);
-                    Assert.Equal("Text of g1", Find<RichTextBox>(form, "descriptionRichTextBox").Text);
+                    Assert.Equal("Bridge reopens & more", Find<RichTextBox>(form, "descriptionRichTextBox").Text);
                     Assert.False(prev.Enabled);
                     next.PerformClick();
                     Assert.Equal("Title g2", title.Text);

@@ -166,7 +166,7 @@ namespace AlroVex.Common
                             break;
                         //article description
                         case "description":
-                            Description = xmlIn.ReadInnerXml();
+                            Description = xmlIn.ReadElementContentAsString();
                             break;
                         //Article author
                         case "author":
