@@ -20,6 +20,10 @@ public class CommonTests
     {
         readonly HttpListener m_Listener = new HttpListener();
         public string Body;
+        /// <summary>
+        /// Sends the body in two parts that end a line, the second after a pause
+        /// </summary>
+        public bool Slow;
         public readonly string Url;
 
         public FeedServer(string body)
@@ -43,7 +47,12 @@ public class CommonTests
                 {
                     HttpListenerContext context = m_Listener.GetContext();
                     byte[] bytes = Encoding.UTF8.GetBytes(Body);
-                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    int half = Slow ? Body.IndexOf('\n', Body.Length / 2) + 1 : bytes.Length;
+                    context.Response.OutputStream.Write(bytes, 0, half);
+                    context.Response.OutputStream.Flush();
+                    if (Slow)
+                        Thread.Sleep(300);
+                    context.Response.OutputStream.Write(bytes, half, bytes.Length - half);
                     context.Response.Close();
                 }
             }
@@ -96,6 +105,12 @@ public class CommonTests
         return (T)parent.Controls.Find(name, true)[0];
     }
 
+    static void ClickLink(LinkLabel link)
+    {
+        typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+    }
+
     static string Feed(params string[] guids)
     {
         var xml = new StringBuilder("<?xml version=\"1.0\"?><rss version=\"2.0\"><channel><title>Channel</title><link>http://127.0.0.1/</link>");
@@ -103,7 +118,7 @@ public class CommonTests
             xml.Append("<item><title>Title " + g + "</title><link>http://127.0.0.1/" + g + "?a=1&amp;b=2</link>" +
                 "<description>Text of " + g + "</description><author>author@example.org</author><category>News</category>" +
                 "<comments>http://127.0.0.1/c/" + g + "</comments><guid isPermaLink=\"false\">" + g + "</guid>" +
-                "<pubDate>Mon, 14 Dec 2026 10:00:00 GMT</pubDate><enclosure url=\"http://127.0.0.1/e\"/></item>");
+                "<pubDate>Mon, 14 Dec 2026 10:00:00 GMT</pubDate><enclosure url=\"http://127.0.0.1/e\"/></item>\n");
         return xml + "</channel></rss>";
     }
 
@@ -112,7 +127,7 @@ public class CommonTests
     {
         string copy = Path.GetTempFileName();
         string[] guids = Enumerable.Range(1, 300).Select(i => "g" + i).ToArray();
-        using (var server = new FeedServer(Feed(guids)))
+        using (var server = new FeedServer(Feed(guids)) { Slow = true })
         {
             var reader = new RssNewsReader();
             Assert.True(reader.LoadRssFromUrl(server.Url, copy));
@@ -173,8 +188,7 @@ public class CommonTests
                     prev.PerformClick();
                     Assert.Equal("Title g1", title.Text);
                     Assert.True(next.Enabled);
-                    typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                        .Invoke(title, new object[] { new LinkLabelLinkClickedEventArgs(title.Links[0]) });
+                    ClickLink(title);
                     Find<Button>(form, "closeButton").PerformClick();
                     Assert.False(form.Visible);
                 });
@@ -199,9 +213,19 @@ public class CommonTests
         {
             var news = new Modal("SelsaVia RSS News Reader", form => { });
             var message = new Modal("Error", form => { });
-            new RssNewsReader().ShowRss(server.Url, null, null);
+            var reader = new RssNewsReader();
+            reader.ShowRss(server.Url, null, null);
             Assert.True(message.Seen());
             Assert.False(news.Seen());
+
+            // The dialog's title link, clicked with no item shown, says that there is no link
+            using (var form = new RssNewsForm(reader.RssContent))
+            {
+                form.Show();
+                message = new Modal("Error", f => { });
+                ClickLink(Find<LinkLabel>(form, "titleLinkLabel"));
+                Assert.True(message.Seen());
+            }
         }
     }
 
@@ -209,6 +233,8 @@ public class CommonTests
     public void CheckNewRssShowsOnlyItemsThatThePreviousCheckDidNotSee()
     {
         string cache = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+        // A cache that does not parse counts as no earlier check
+        File.WriteAllText(cache, "<rss><channel><title>Old</tite></channel></rss>");
         using (var server = new FeedServer(Feed("g1", "g2")))
         {
             string shown = null;

@@ -213,11 +213,11 @@ namespace AlroVex.Common
         {
             richTextBox.Clear();
             if (Description == null) return;
-            Match m = Regex.Match(Description, "<p>\\s</p>", RegexOptions.IgnoreCase);
-            if (m.Success)
+            String[] paragraphs = Regex.Split(Description, "<p>\\s</p>", RegexOptions.IgnoreCase);
+            if (paragraphs.Length > 1)
             {
-                for (int i = 0; i < m.Groups.Count; i++)
-                    richTextBox.AppendText(FormatLine(m.Groups[i].Value) + "\n");
+                for (int i = 0; i < paragraphs.Length; i++)
+                    richTextBox.AppendText(FormatLine(paragraphs[i]) + "\n");
             }
             else
                 richTextBox.AppendText(FormatLine(Description));

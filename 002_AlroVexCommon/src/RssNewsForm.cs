@@ -81,7 +81,7 @@ namespace AlroVex.Common
         /// <param name="e"></param>
         private void titleLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            if (rssContent[currentItem].Link != null)
+            if (currentItem >= 0 && rssContent[currentItem].Link != null)
                 Process.Start(rssContent[currentItem].Link.Replace("&amp;", "&"));
             else MessageBox.Show("The link is not found.", "Error",
                 MessageBoxButtons.OK, MessageBoxIcon.Information);

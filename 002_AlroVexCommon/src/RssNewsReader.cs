@@ -104,19 +104,23 @@ namespace AlroVex.Common
         /// </summary>
         /// <param name="stream">RSS stream</param>
         /// <param name="filename">Filename</param>
-        private void SaveStreamToFile(StreamReader stream, String filename)
+        /// <returns>true if success</returns>
+        private bool SaveStreamToFile(StreamReader stream, String filename)
         {
             try
             {
-                StreamWriter writer = new StreamWriter(filename, false);
-                while (stream.Peek() > 0)
+                using (StreamWriter writer = new StreamWriter(filename, false))
                 {
-                    writer.WriteLine(stream.ReadLine());
-                } //while
-                writer.Close();
+                    while (!stream.EndOfStream)
+                    {
+                        writer.WriteLine(stream.ReadLine());
+                    } //while
+                }
+                return true;
             }
             catch
             {
+                return false;
             }
         } //SaveStreamToFile
 
@@ -144,7 +148,9 @@ namespace AlroVex.Common
             if (stream == null) return false;
             if (saveCopyTo != null && saveCopyTo != "")
             {
-                SaveStreamToFile(stream, saveCopyTo);
+                bool saved = SaveStreamToFile(stream, saveCopyTo);
+                stream.Close();
+                if (!saved) return false;
                 stream = new StreamReader(saveCopyTo);
             }
             try
@@ -177,8 +183,18 @@ namespace AlroVex.Common
             {
                 return false;
             }
-            ParseRssFile(stream);
-            stream.Close();
+            try
+            {
+                ParseRssFile(stream);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            finally
+            {
+                stream.Close();
+            }
             return true;
         } //LoadRssFromFile
 

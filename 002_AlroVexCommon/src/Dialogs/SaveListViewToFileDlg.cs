@@ -97,6 +97,7 @@ namespace AlroVex.Common.Dialogs
             }
             if (dlgFile.ShowDialog() == DialogResult.OK)
                 filenameTextBox.Text = dlgFile.FileName;
+            dlgFile.Dispose();
         }
 
         /// <summary>
