@@ -81,6 +81,12 @@ public class ReportRendererTests
         Assert.Equal(new[] { "A", "B" }, line.Columns.Select(c => c.Text));
         Assert.Equal(150, line.Size.Width);
         Assert.Equal(control.Data[0].Location.Y + control.Data[0].Size.Height, line.Location.Y);
+
+        // A broken report throws, but the update ends: the records read before the fault and later ones are laid out
+        Assert.Throws<System.Xml.XmlException>(() => control.LoadFromXml(new MemoryStream(Encoding.UTF8.GetBytes(
+            "<r><datarecord Kind=\"TableLine\"><column text=\"kept\"/></datarecord><r>"))));
+        control.Data.Add(new TableLineDataItem());
+        Assert.Equal(new[] { 4, 4 + control.Data[0].Size.Height }, control.Data.Cast<DataItem>().Select(d => d.Location.Y));
     }
 
     [Fact]
@@ -105,6 +111,11 @@ public class ReportRendererTests
             control.ClearData();
             Assert.Empty(control.Data);
             Assert.Equal(Point.Empty, control.AutoScrollPosition);
+
+            control.Data = new DataItemCollection();
+            control.Data.Add(new RecordingItem("new0"));
+            control.Data.Add(new RecordingItem("new1"));
+            Assert.Equal(new[] { 4, 4 + control.Data[0].Size.Height }, control.Data.Cast<DataItem>().Select(d => d.Location.Y));
         }
     }
 
@@ -146,6 +157,13 @@ public class ReportRendererTests
             control.Drag(1, top + 1, 300, top + 20);
             control.CopyToClipboard();
             Assert.Equal("Row20 v20" + Environment.NewLine, Clipboard.GetText());
+
+            // A column without text selects and copies as empty
+            control.LoadFromXml(new MemoryStream(Encoding.UTF8.GetBytes(
+                "<r><datarecord Kind=\"TableLine\"><column width=\"50\"/><column width=\"50\" text=\"B\"/></datarecord></r>")));
+            control.Drag(60, 5, 200, 5);
+            control.CopyToClipboard();
+            Assert.Equal("B" + Environment.NewLine, Clipboard.GetText());
         }
     }
 

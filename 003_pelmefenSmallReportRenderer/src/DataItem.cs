@@ -177,10 +177,10 @@ namespace pelmefen.SmallReportRenderer{
 		protected int GetCharAtString(Graphics g, int x, SizeF size, string text){
 			if(x >= size.Width)
 				return text.Length;
-			StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
-			for(int i = 0; i < text.Length; i++)
-				if(g.MeasureString(text.Substring(0, i + 1), TextProperties.Font, PointF.Empty, sf).Width > x)
-					return i;
+			using(StringFormat sf = new StringFormat(StringFormatFlags.NoWrap))
+				for(int i = 0; i < text.Length; i++)
+					if(g.MeasureString(text.Substring(0, i + 1), TextProperties.Font, PointF.Empty, sf).Width > x)
+						return i;
 			return text.Length;
 		}
 

@@ -100,8 +100,8 @@ namespace pelmefen.SmallReportRenderer{
 		private int m_nBottomMargin;
 
 		/// <summary>
-		/// Item list drawn by this control. The constructor subscribes to this instance's events,
-		/// so a collection assigned through Data later raises no redraws here.
+		/// Item list drawn by this control. The constructor and the Data setter subscribe to its
+		/// events.
 		/// </summary>
 		private DataItemCollection m_Data = new DataItemCollection();
 
@@ -121,7 +121,15 @@ namespace pelmefen.SmallReportRenderer{
 				return m_Data;
 			}
 			set{
+				m_Data.Cleared -= new EventHandler(OnDataCleared);
+				m_Data.Inserted -= new CollectionChange(OnDataInserted);
+				m_Data.Removed -= new CollectionChange(OnDataRemoved);
 				m_Data = value;
+				m_Data.Cleared += new EventHandler(OnDataCleared);
+				m_Data.Inserted += new CollectionChange(OnDataInserted);
+				m_Data.Removed += new CollectionChange(OnDataRemoved);
+				// The new items are laid out and drawn from the top.
+				OnDataCleared(m_Data, EventArgs.Empty);
 			}
 		}
 
@@ -278,6 +286,7 @@ namespace pelmefen.SmallReportRenderer{
 			// minimized, so those sizes are skipped.
 			if(this.Height <= 0 || this.Width <= 0)
 				return;
+			m_bmp.Dispose();
 			m_bmp = new Bitmap(this.Width, this.Height);
             NormaliseFirstDisplayPos(false);
 			base.OnResize(e);
@@ -433,6 +442,7 @@ namespace pelmefen.SmallReportRenderer{
 					m_MaxWidth = m_Data[i].Size.Width;
 				top += m_Data[i].Size.Height + m_Data[i].Space;
 			}
+			gr.Dispose();
 			if(m_bAutoScrollDown)
 				ScrollDown();
 			NormaliseFirstDisplayPos(false);
@@ -495,16 +505,18 @@ namespace pelmefen.SmallReportRenderer{
             Graphics g = Graphics.FromImage(m_bmp);
 
             //Clearing the buffer
-            g.FillRectangle(new SolidBrush(this.BackColor), new Rectangle(0, 0, m_bmp.Width, m_bmp.Height));
+            using (SolidBrush background = new SolidBrush(this.BackColor))
+                g.FillRectangle(background, new Rectangle(0, 0, m_bmp.Width, m_bmp.Height));
 
             for (int i = m_nFirstDisplayedItem; i < m_Data.Count; i++){
                 Point p = this.AutoScrollPosition;
                 // Drawing stops at the first item whose top is below the visible buffer, since
                 // later items are lower still.
                 if (p.Y + m_Data[i].Location.Y > m_bmp.Height)
-                    return;
+                    break;
                 m_Data[i].DrawItem(g, Math.Abs(this.AutoScrollPosition.X), Math.Abs(this.AutoScrollPosition.Y));
             }
+            g.Dispose();
         }
 
 
@@ -614,6 +626,7 @@ namespace pelmefen.SmallReportRenderer{
 					m_MaxWidth = m_Data[i].Size.Width;
 				top += m_Data[i].Size.Height + m_Data[i].Space;
 			}
+			gr.Dispose();
         }
 
         /// <summary>
@@ -660,31 +673,38 @@ namespace pelmefen.SmallReportRenderer{
             // With a null resolver, external entities and DTDs are not fetched.
             xmlIn.XmlResolver = null;
             xmlIn.WhitespaceHandling = WhitespaceHandling.None;
-            xmlIn.MoveToContent();
+            // A malformed stream throws to the caller; the records read before the fault are kept,
+            // and the update ends all the same.
+            try{
+                xmlIn.MoveToContent();
 
-            while (!xmlIn.EOF){
+                while (!xmlIn.EOF){
 
-                if (!xmlIn.Read()) break;
+                    if (!xmlIn.Read()) break;
 
-                if(xmlIn.NodeType == XmlNodeType.EndElement)
-                    continue;
+                    if(xmlIn.NodeType == XmlNodeType.EndElement)
+                        continue;
 
-                // TextProperties elements set the style for the datarecord items that follow. Each
-                // item gets its own clone, so later changes do not touch it.
-                if (xmlIn.Name == "TextProperties")
-                    tp.LoadFromXml(xmlIn); // Current TextProperties
-                else if (xmlIn.Name == "datarecord"){ // Next item
-                    // Unknown Kind values give null and are skipped.
-                    DataItem DataItem = DataItem.CreateItemByKind(xmlIn.GetAttribute("Kind"));
-                    if (DataItem != null){
-                        DataItem.TextProperties = tp.Clone();
-                        DataItem.LoadFromXml(xmlIn);
-                        m_Data.Add(DataItem);
+                    // TextProperties elements set the style for the datarecord items that follow. Each
+                    // item gets its own clone, so later changes do not touch it.
+                    if (xmlIn.Name == "TextProperties")
+                        tp.LoadFromXml(xmlIn); // Current TextProperties
+                    else if (xmlIn.Name == "datarecord"){ // Next item
+                        // Unknown Kind values give null and are skipped.
+                        DataItem DataItem = DataItem.CreateItemByKind(xmlIn.GetAttribute("Kind"));
+                        if (DataItem != null){
+                            DataItem.TextProperties = tp.Clone();
+                            DataItem.LoadFromXml(xmlIn);
+                            m_Data.Add(DataItem);
+                        }
                     }
                 }
             }
-            xmlIn.Close();
-            EndUpdate();
+            finally{
+                xmlIn.Close();
+                gr.Dispose();
+                EndUpdate();
+            }
             this.Refresh();
         }
 
@@ -706,6 +726,7 @@ namespace pelmefen.SmallReportRenderer{
             PrintPreviewDialog pd = new PrintPreviewDialog();
             pd.Document = m_pd;
             pd.ShowDialog();
+            pd.Dispose();
         }
 
         /// <summary>
@@ -761,7 +782,8 @@ namespace pelmefen.SmallReportRenderer{
 			int nIndex = GetRowAt(p.Y);
 			if(nIndex < 0)
 				return new Point(-1, -1);
-			return new Point(m_Data[nIndex].GetCharAt(Graphics.FromImage(m_bmp), p.X), nIndex);
+			using(Graphics g = Graphics.FromImage(m_bmp))
+				return new Point(m_Data[nIndex].GetCharAt(g, p.X), nIndex);
 		}
 
 		/// <summary>

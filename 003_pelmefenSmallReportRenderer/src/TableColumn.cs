@@ -21,8 +21,10 @@ namespace pelmefen.SmallReportRenderer{
 		/// Create a TableColumn
 		/// </summary>
 		public TableColumn(){
-			// The default width is 100 when the XML gives no width attribute.
+			// The default width is 100 and the default text is empty when the XML gives no width or
+			// text attribute.
 			Width = 100;
+			Text = "";
 		}
 
 		/// <summary>

@@ -98,11 +98,14 @@ namespace pelmefen.SmallReportRenderer{
 				
 				int a = 0;
 				int head = 0;
+				using(SolidBrush background = new SolidBrush(Background), text = new SolidBrush(this.TextProperties.Color))
+				using(Pen line = new Pen(LineColor))
+				using(StringFormat noWrap = new StringFormat(StringFormatFlags.NoWrap))
 				foreach(TableColumn tc in m_Columns){
 					// Background
-					g.FillRectangle(new SolidBrush(Background), 
+					g.FillRectangle(background, 
 						(int)Location.X + a - xoffset, (int)Location.Y - yoffset, tc.Width, (int)Size.Height + 1);
-					g.DrawRectangle(new Pen(LineColor), 
+					g.DrawRectangle(line, 
 						(int)Location.X + a - xoffset, (int)Location.Y - yoffset, tc.Width, (int)Size.Height + 1);
 
 					// Draw selected string, if selected
@@ -132,12 +135,13 @@ namespace pelmefen.SmallReportRenderer{
 								sf);
 							// Region 1 is the middle character range, which is the selected part.
 							g.FillRegion(SystemBrushes.Highlight, regions[1]);
+							sf.Dispose();
 						}
 					}
 					// Normal text
-					g.DrawString(tc.Text, this.TextProperties.Font, new SolidBrush(this.TextProperties.Color), 
+					g.DrawString(tc.Text, this.TextProperties.Font, text, 
 						this.Location.X + a - xoffset, this.Location.Y - yoffset, 
-						new StringFormat(StringFormatFlags.NoWrap));
+						noWrap);
 					a += tc.Width;
 					head += tc.Text.Length;
 				}
