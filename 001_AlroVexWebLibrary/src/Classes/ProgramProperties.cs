@@ -21,20 +21,16 @@ namespace AlroVex.WebLibrary.Classes
         {
             // CreateSubKey opens or creates each level, so the first run works with no existing
             // keys; a missing value falls back to the default server.
-            RegistryKey WebDeveloperToolsKey = Registry.CurrentUser.CreateSubKey("Software")
-                                      .CreateSubKey("SelsaVia Software Labs").CreateSubKey("WebDeveloperTools")
-                                      .CreateSubKey("Properties");
-
-            WhoIsServer = (string)WebDeveloperToolsKey.GetValue("WhoIsServer", "whois.internic.net");
+            using (RegistryKey WebDeveloperToolsKey = Registry.CurrentUser.CreateSubKey(
+                                      @"Software\SelsaVia Software Labs\WebDeveloperTools\Properties"))
+                WhoIsServer = (string)WebDeveloperToolsKey.GetValue("WhoIsServer", "whois.internic.net");
         }
 
         public void SaveProperties()
         {
-            RegistryKey WebDeveloperToolsKey = Registry.CurrentUser.CreateSubKey("Software")
-                                      .CreateSubKey("SelsaVia Software Labs").CreateSubKey("WebDeveloperTools")
-                                      .CreateSubKey("Properties");
-
-            WebDeveloperToolsKey.SetValue("WhoIsServer", WhoIsServer);
+            using (RegistryKey WebDeveloperToolsKey = Registry.CurrentUser.CreateSubKey(
+                                      @"Software\SelsaVia Software Labs\WebDeveloperTools\Properties"))
+                WebDeveloperToolsKey.SetValue("WhoIsServer", WhoIsServer);
         }
     }
 }
