@@ -277,7 +277,7 @@ namespace pelmefen.SmallReportRenderer{
 
             // The buffer is redrawn on every paint, because selection changes only call Invalidate
             // and do not redraw the buffer themselves.
-            NormaliseFirstDisplayPos(false);
+            RefreshBuffer(false);
             pe.Graphics.DrawImage(m_bmp, 0, 0);
 		}
 
@@ -288,19 +288,16 @@ namespace pelmefen.SmallReportRenderer{
 				return;
 			m_bmp.Dispose();
 			m_bmp = new Bitmap(this.Width, this.Height);
-            NormaliseFirstDisplayPos(false);
+            RefreshBuffer(false);
 			base.OnResize(e);
             this.Refresh();
 		}
 
 		protected override void OnMouseWheel(System.Windows.Forms.MouseEventArgs e){
 
-			int nPos;
-			Point p;
-			p = this.AutoScrollPosition;
 			// A positive wheel Delta scrolls up. For example, offset 300 and Delta 120 give 180,
 			// and the result is floored at 0.
-			nPos = Math.Max(Math.Abs(p.Y) - e.Delta, 0);
+			int nPos = Math.Max(Math.Abs(this.AutoScrollPosition.Y) - e.Delta, 0);
 			nPos = Math.Min(nPos, this.AutoScrollMinSize.Height - this.Height); 
 			this.AutoScrollPosition = new Point(this.AutoScrollPosition.X, nPos);
 
@@ -313,9 +310,7 @@ namespace pelmefen.SmallReportRenderer{
 		/// this control instead of moving focus. Here Up moves 20 pixels and Down moves 10.
 		/// </summary>
 		protected override bool IsInputKey(System.Windows.Forms.Keys keyData){
-			Keys key;
-			key = keyData;
-			switch(key){
+			switch(keyData){
 				case Keys.Up:
 					this.AutoScrollPosition = 
 						new Point(this.AutoScrollPosition.X, 
@@ -418,7 +413,7 @@ namespace pelmefen.SmallReportRenderer{
 			// buffer start from the top for the new data.
 			this.AutoScrollPosition = new Point(0, 0);
             m_nFirstDisplayedItem = 0;
-			NormaliseFirstDisplayPos(true);
+			RefreshBuffer(true);
 
 			this.Refresh();
 		}
@@ -437,15 +432,14 @@ namespace pelmefen.SmallReportRenderer{
 				top = m_Data[e.Index-1].Location.Y + m_Data[e.Index-1].Size.Height + m_Data[e.Index-1].Space;
 			for (int i = e.Index; i < m_Data.Count; i++){
 				m_Data[i].CalculateBounds(gr, top);
-				SizeF size = m_Data[i].Size;
-				if(size.Width > m_MaxWidth)
+				if(m_Data[i].Size.Width > m_MaxWidth)
 					m_MaxWidth = m_Data[i].Size.Width;
 				top += m_Data[i].Size.Height + m_Data[i].Space;
 			}
 			gr.Dispose();
 			if(m_bAutoScrollDown)
 				ScrollDown();
-			NormaliseFirstDisplayPos(false);
+			RefreshBuffer(false);
             this.Refresh();
 		}
 
@@ -459,7 +453,7 @@ namespace pelmefen.SmallReportRenderer{
 				for (int i = e.Index; i < m_Data.Count; i++)
 					m_Data[i].Location = new PointF(m_Data[i].Location.X, m_Data[i].Location.Y - dy);
 			}
-			NormaliseFirstDisplayPos(false);
+			RefreshBuffer(false);
 			this.Refresh();
 		}
 
@@ -470,12 +464,12 @@ namespace pelmefen.SmallReportRenderer{
             // Each page starts at its top margin and ends at its bottom margin. Items are laid out
             // again at print coordinates; the on-screen bounds are rebuilt after the last page.
             float y = TopMargin;
-            int m_nPageBottom = args.PageBounds.Height - BottomMargin;
+            int nPageBottom = args.PageBounds.Height - BottomMargin;
             for (int i = m_nPageFirstItem; i < m_Data.Count; i++){
                 m_Data[i].CalculateBounds(args.Graphics, y);
                 // When the item would cross the page bottom, this page ends and the next page
                 // starts with this item.
-                if((y + m_Data[i].Size.Height + m_Data[i].Space) > m_nPageBottom){
+                if((y + m_Data[i].Size.Height + m_Data[i].Space) > nPageBottom){
                     args.HasMorePages = true;
                     m_nPageFirstItem = i;
                     return;
@@ -486,15 +480,15 @@ namespace pelmefen.SmallReportRenderer{
             args.HasMorePages = false;
             // The next print or preview starts again at the first item.
             m_nPageFirstItem = 0;
-            NormaliseFirstDisplayPos(true);
+            RefreshBuffer(true);
         }
 
         /// <summary>
         /// The bounds are rebuilt only when asked, because CalculateBounds measures text. The
         /// scroll bar and buffer are always refreshed.
         /// </summary>
-        private void NormaliseFirstDisplayPos(bool RebuildItemsBounds){
-            if (RebuildItemsBounds)
+        private void RefreshBuffer(bool rebuildItemsBounds){
+            if (rebuildItemsBounds)
                 RebuildReport();
 
             RefreshScrollBar();
@@ -509,10 +503,9 @@ namespace pelmefen.SmallReportRenderer{
                 g.FillRectangle(background, new Rectangle(0, 0, m_bmp.Width, m_bmp.Height));
 
             for (int i = m_nFirstDisplayedItem; i < m_Data.Count; i++){
-                Point p = this.AutoScrollPosition;
                 // Drawing stops at the first item whose top is below the visible buffer, since
                 // later items are lower still.
-                if (p.Y + m_Data[i].Location.Y > m_bmp.Height)
+                if (this.AutoScrollPosition.Y + m_Data[i].Location.Y > m_bmp.Height)
                     break;
                 m_Data[i].DrawItem(g, Math.Abs(this.AutoScrollPosition.X), Math.Abs(this.AutoScrollPosition.Y));
             }
@@ -621,8 +614,7 @@ namespace pelmefen.SmallReportRenderer{
 			// Top surround area
 			for (int i = 0; i < m_Data.Count; i++){
 				m_Data[i].CalculateBounds(gr, top);
-				SizeF size = m_Data[i].Size;
-				if(size.Width > m_MaxWidth)
+				if(m_Data[i].Size.Width > m_MaxWidth)
 					m_MaxWidth = m_Data[i].Size.Width;
 				top += m_Data[i].Size.Height + m_Data[i].Space;
 			}
@@ -667,7 +659,6 @@ namespace pelmefen.SmallReportRenderer{
             // every Add. EndUpdate then rebuilds once.
             BeginUpdate();
             ClearData();
-            Graphics gr = Graphics.FromImage(m_bmp);
             TextProperties tp = new TextProperties();
             XmlTextReader xmlIn = new XmlTextReader(stream);
             // With a null resolver, external entities and DTDs are not fetched.
@@ -691,18 +682,17 @@ namespace pelmefen.SmallReportRenderer{
                         tp.LoadFromXml(xmlIn); // Current TextProperties
                     else if (xmlIn.Name == "datarecord"){ // Next item
                         // Unknown Kind values give null and are skipped.
-                        DataItem DataItem = DataItem.CreateItemByKind(xmlIn.GetAttribute("Kind"));
-                        if (DataItem != null){
-                            DataItem.TextProperties = tp.Clone();
-                            DataItem.LoadFromXml(xmlIn);
-                            m_Data.Add(DataItem);
+                        DataItem dataItem = DataItem.CreateItemByKind(xmlIn.GetAttribute("Kind"));
+                        if (dataItem != null){
+                            dataItem.TextProperties = tp.Clone();
+                            dataItem.LoadFromXml(xmlIn);
+                            m_Data.Add(dataItem);
                         }
                     }
                 }
             }
             finally{
                 xmlIn.Close();
-                gr.Dispose();
                 EndUpdate();
             }
             this.Refresh();
@@ -770,8 +760,7 @@ namespace pelmefen.SmallReportRenderer{
         /// Scroll the control to the very bottom
         /// </summary>
         public void ScrollDown(){
-            Size size = this.AutoScrollMinSize;
-            if (size.Height > this.Height)
+            if (this.AutoScrollMinSize.Height > this.Height)
                 this.AutoScrollPosition = new Point(this.AutoScrollPosition.X, this.AutoScrollMinSize.Height - this.Height);
         }
 

@@ -70,17 +70,16 @@ namespace pelmefen.SmallReportRenderer{
         /// <param name="x">X coordinate in client area</param>
         public override int GetCharAt(Graphics g, int x){
 
-			int a = 0;
+			int left = 0;
 			int head = 0;
 			foreach(TableColumn tc in m_Columns){
-				if(tc.Width + a > x){
-					SizeF size;
-					size = g.MeasureString(tc.Text, this.TextProperties.Font);
+				if(tc.Width + left > x){
+					SizeF size = g.MeasureString(tc.Text, this.TextProperties.Font);
 					// The 4 matches the text inset in the cell. The returned index counts from the
 					// start of all column texts joined together.
-					return GetCharAtString(g, x - a - 4, size, tc.Text) + head;
+					return GetCharAtString(g, x - left - 4, size, tc.Text) + head;
 				}
-				a += tc.Width;
+				left += tc.Width;
 				head += tc.Text.Length;
 			}
 			// A point past the last column gives the total text length.
@@ -96,7 +95,7 @@ namespace pelmefen.SmallReportRenderer{
 			// drawable.
 			try{ // We should trap GDI exceptions, becose of possibility of not enought memory
 				
-				int a = 0;
+				int left = 0;
 				int head = 0;
 				using(SolidBrush background = new SolidBrush(Background), text = new SolidBrush(this.TextProperties.Color))
 				using(Pen line = new Pen(LineColor))
@@ -104,9 +103,9 @@ namespace pelmefen.SmallReportRenderer{
 				foreach(TableColumn tc in m_Columns){
 					// Background
 					g.FillRectangle(background, 
-						(int)Location.X + a - xoffset, (int)Location.Y - yoffset, tc.Width, (int)Size.Height + 1);
+						(int)Location.X + left - xoffset, (int)Location.Y - yoffset, tc.Width, (int)Size.Height + 1);
 					g.DrawRectangle(line, 
-						(int)Location.X + a - xoffset, (int)Location.Y - yoffset, tc.Width, (int)Size.Height + 1);
+						(int)Location.X + left - xoffset, (int)Location.Y - yoffset, tc.Width, (int)Size.Height + 1);
 
 					// Draw selected string, if selected
 					if(SelectionStart >= 0 && 
@@ -115,7 +114,7 @@ namespace pelmefen.SmallReportRenderer{
 						// Highlight the whole column, if the selection end is not set
 						if(SelectionStart>0 && SelectionEnd<0){
 							g.FillRectangle(SystemBrushes.Highlight, 
-								(int)Location.X + a - xoffset, (int)Location.Y - yoffset, tc.Width, (int)Size.Height + 1);
+								(int)Location.X + left - xoffset, (int)Location.Y - yoffset, tc.Width, (int)Size.Height + 1);
 						}
 						else{
 							// The row-wide selection range is clipped to this column's part of the
@@ -129,9 +128,8 @@ namespace pelmefen.SmallReportRenderer{
 								new CharacterRange(selectionEnd, tc.Text.Length - selectionEnd)
 							};
 							sf.SetMeasurableCharacterRanges(cr);
-							Region[] regions = new Region[tc.Text.Length];
-							regions = g.MeasureCharacterRanges(tc.Text, this.TextProperties.Font, 
-								new RectangleF(this.Location.X + a - xoffset, this.Location.Y - yoffset, tc.Width, this.Size.Height),
+							Region[] regions = g.MeasureCharacterRanges(tc.Text, this.TextProperties.Font, 
+								new RectangleF(this.Location.X + left - xoffset, this.Location.Y - yoffset, tc.Width, this.Size.Height),
 								sf);
 							// Region 1 is the middle character range, which is the selected part.
 							g.FillRegion(SystemBrushes.Highlight, regions[1]);
@@ -140,9 +138,9 @@ namespace pelmefen.SmallReportRenderer{
 					}
 					// Normal text
 					g.DrawString(tc.Text, this.TextProperties.Font, text, 
-						this.Location.X + a - xoffset, this.Location.Y - yoffset, 
+						this.Location.X + left - xoffset, this.Location.Y - yoffset, 
 						noWrap);
-					a += tc.Width;
+					left += tc.Width;
 					head += tc.Text.Length;
 				}
 			}

@@ -94,12 +94,10 @@ namespace pelmefen.SmallReportRenderer{
 
 		public TextProperties Clone(){
 			TextProperties tp = new TextProperties();
-			object o;
             // Every private field is copied, including the Font reference, so a clone shares the
             // same Font object.
             foreach (FieldInfo fi in typeof(TextProperties).GetFields(BindingFlags.NonPublic | BindingFlags.Instance)){
-				o = fi.GetValue(this);
-				fi.SetValue(tp, o);
+				fi.SetValue(tp, fi.GetValue(this));
 			}
 			return tp;
 		}
