@@ -182,12 +182,14 @@ public class ReportRendererTests
     public void PrintingDrawsEachItemOnceFromEachPageTopAndLeavesTheScreenLayout()
     {
         using (var form = new Form())
+        using (var sheet = new Bitmap(850, 1100))
         {
             var control = Shown(form);
             for (int i = 0; i < 120; i++)
                 control.Data.Add(new RecordingItem("r" + i));
             var screen = control.Data.Cast<DataItem>().Select(d => d.Location).ToList();
-            RecordingItem.Page = Graphics.FromImage(new Bitmap(850, 1100));
+            // The bitmap is held until the end: under Mono a Graphics does not keep its image alive.
+            RecordingItem.Page = Graphics.FromImage(sheet);
             for (int run = 0; run < 2; run++)
             {
                 RecordingItem.Pages.Clear();
